@@ -612,7 +612,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             {
                 // Pre-sized a little above _MaxCharacterBuffer, so the buffer rarely has to grow
                 // before trimming starts.
-                _PortData[j] = new StringBuilder(10300);
+                _PortData[j + 1] = new StringBuilder(10300);
 
                 gridPorts.Rows.Add();
                 gridPorts.Rows[j].Visible = false;
@@ -736,8 +736,8 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
       }
 
         /// <summary>
-        /// Parses one comma-separated line. Field 0 is the record type and field 1 is the port
-        /// number. Fields from index 3 onward form the displayed text, and the last field becomes
+        /// Parses one comma-separated line. Field 1 is the port number and field 2 is the record
+        /// type. Fields from index 3 onward form the displayed text, and the last field becomes
         /// the status.
         /// </summary>
         private void ProcessInboundLine( string strLocalLine)
@@ -799,8 +799,8 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             }
 
             strChunks = strLocalLine.Split(',');
-            // Needs at least three fields (type, port, and one more). With fewer there is no port
-            // number to route on.
+            // Needs at least three fields (out, port, and type). With fewer there is no record
+            // type to route on.
             if (strChunks.Length - 1 < 2)
             {
                 strText ="Illegal string (less than 2 chunks)=" + strLocalLine;
@@ -846,7 +846,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
            
             string strFirstChunk ="";
-            strFirstChunk = strChunks[0].ToString();
+            strFirstChunk = strChunks[2].ToString();
 
             // Rebuilds the display text from fields 3 onward, joined by ", ". For "a,1,b,x,y," the
             // fields after index 2 are "x", "y" and "", giving "x, y, , ". The trailing two
@@ -1495,7 +1495,8 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
         public void SelectAllToolStripMenuItem_Click(Object sender, EventArgs e)
         {
-            textPortOutput.SelectAll();
+            // Mono's SelectAll selects nothing when the text ends with a line break, as it does here.
+            textPortOutput.Select(0, textPortOutput.TextLength);
 
         }
 
@@ -1523,7 +1524,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             this.Cursor = Cursors.WaitCursor;
 
             // Empties every port buffer, but leaves grid rows, names and statuses as they are.
-            for (i = 0; i < _MaxPorts; i++)
+            for (i = 1; i <= _MaxPorts; i++)
             {
                 _PortData[i].Remove(0, _PortData[i].Length);
             }
@@ -1579,6 +1580,11 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             {
                 MessageBox.Show("No matches found for that string");
             }
+            else
+            {
+                // Mono's RichTextBox.Find returns the match without selecting it.
+                textPortOutput.Select(_CurrentSearchPosition, _CurrentSearchString.Length);
+            }
         }
 
         public void LogAllOutputToAFileToolStripMenuItem_Click(System.Object sender, System.EventArgs e)
@@ -1614,7 +1620,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
             try
             {
-                System.Diagnostics.Process.Start("explorer.exe", AppDomain.CurrentDomain.BaseDirectory + "logs\\");
+                System.Diagnostics.Process.Start("explorer.exe", (AppDomain.CurrentDomain.BaseDirectory + "logs\\").Replace('\\', System.IO.Path.DirectorySeparatorChar));
             }
             catch (Exception ex)
             {
@@ -1656,7 +1662,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
             if (chunk > 0)
             {
-                if (strLine.Length >= chunk + 10 + 32)
+                if (strLine.Length >= chunk + 9 + 32)
                 {
                     _CallGUIDString = strLine.Substring(chunk + 10 - 1, 32).Trim();
 
@@ -1743,7 +1749,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
                 {
                     if (MessageBox.Show(this, "Call files gathered - view folder now?", "", MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
-                        System.Diagnostics.Process.Start("explorer.exe", strDir);
+                        System.Diagnostics.Process.Start("explorer.exe", strDir.Replace('\\', System.IO.Path.DirectorySeparatorChar));
                     }
                 }
 
@@ -1863,6 +1869,10 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             }
 
             _CurrentSearchPosition = textPortOutput.Find(_CurrentSearchString, _CurrentSearchPosition + 1, RichTextBoxFinds.None);
+            if (_CurrentSearchPosition >= 0)
+            {
+                textPortOutput.Select(_CurrentSearchPosition, _CurrentSearchString.Length);
+            }
 
         }
 
