@@ -1706,6 +1706,8 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
 
                 frmRootLogin.Default.ShowDialog();
+                // Mono leaves this form disabled when a modal dialog ends by hiding, as this one does.
+                Enabled = true;
 
                 if (frmRootLogin.Default.CancelHit == true)
                 {

@@ -25,7 +25,7 @@ namespace Calranex.Utility
 
         /// <summary>
         /// Opens PREFIX_SERVER_TIME.EXT, a new file each time, or with bNewFile false appends to
-        /// PREFIX_SERVER.EXT. A null encoding writes UTF-8.
+        /// PREFIX_SERVER.EXT. A null encoding writes UTF-8 without a byte order mark.
         /// </summary>
         public void StartLogging(string strPrefix, string strServerName, string strExtension, bool bNewFile, Encoding encoding)
         {
@@ -35,7 +35,7 @@ namespace Calranex.Utility
                 Directory.CreateDirectory(_LogFolder);
                 string strName = strPrefix + "_" + strServerName + (bNewFile ? DateTime.Now.ToString("_yyyyMMdd_HHmmss_fff") : "") + "." + strExtension;
                 CurrentLogFileName = Path.Combine(_LogFolder, strName);
-                _Writer = new StreamWriter(CurrentLogFileName, true, encoding ?? Encoding.UTF8) { AutoFlush = true };
+                _Writer = new StreamWriter(CurrentLogFileName, true, encoding ?? new UTF8Encoding(false)) { AutoFlush = true };
             }
         }
 

@@ -356,6 +356,7 @@ namespace RemotePortStatusMonitor.Tests
             Gather(120, CallA);
             Ui.Press(Ui.Dialog(), "Cancel");
             Assert.False(Ui.DialogOpen());
+            Assert.True(Ui.Get(() => Main.Enabled));
             Assert.False(Directory.Exists(strFolder));
         }
 
