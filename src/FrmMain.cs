@@ -1620,6 +1620,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
             try
             {
+                // Mono reads a backslash in process arguments as an escape character.
                 System.Diagnostics.Process.Start("explorer.exe", (AppDomain.CurrentDomain.BaseDirectory + "logs\\").Replace('\\', System.IO.Path.DirectorySeparatorChar));
             }
             catch (Exception ex)
@@ -1751,6 +1752,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
                 {
                     if (MessageBox.Show(this, "Call files gathered - view folder now?", "", MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
+                        // Mono reads a backslash in process arguments as an escape character.
                         System.Diagnostics.Process.Start("explorer.exe", strDir.Replace('\\', System.IO.Path.DirectorySeparatorChar));
                     }
                 }
