@@ -921,7 +921,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
                         // Reads field 3, which is the fourth comma-separated value.
                         strPortName = strChunks[3].Trim();
                         strStatus = "*renamed*";
-                        strLocalLine = "*renamed*";
+                        strLocalLine = "*renamed*\r\n";
 
                     }
                     else
@@ -935,7 +935,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
                 case "ISDELETED":
                     strStatus = "*deleted*";
                     strPortName = "";
-                    strLocalLine = "*Port deleted*";
+                    strLocalLine = "*Port deleted*\r\n";
                     break;
 
                 default:

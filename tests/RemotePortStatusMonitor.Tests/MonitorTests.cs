@@ -121,8 +121,18 @@ namespace RemotePortStatusMonitor.Tests
             Assert.Equal("Sales Line", Cell(30, "PortName"));
             Assert.Equal("*renamed*", Cell(30, "Status"));
 
-            Ui.Send("out,30,IsDeleted,");
+            Ui.Send("out,30,Display,conv=SALogin,state=Prompting", "out,30,IsDeleted,");
             Assert.Equal("*deleted*", Cell(30, "Status"));
+
+            Ui.Send("out,30,State,state=ACTIVE");
+            Ui.SelectPort(500);
+            Ui.SelectPort(30);
+            string[] lines = Ui.Get(() => Main.textPortOutput.Lines);
+            const string time = @"^\d\d:\d\d:\d\d, ";
+            Assert.Matches(time + @"\*renamed\*$", lines[1]);
+            Assert.Matches(time + @"conv=SALogin, state=Prompting$", lines[2]);
+            Assert.Matches(time + @"\*Port deleted\*$", lines[3]);
+            Assert.Matches(time + @"state=ACTIVE$", lines[4]);
         }
 
         [Fact]
