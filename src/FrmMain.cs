@@ -517,7 +517,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
         /// The worker thread fills this queue and ProcessLines drains it on the UI thread. The
         /// initial capacity of 1000 matches the warning threshold in ProcessLines.
         /// </summary>
-        Queue _PortDataQueue = new Queue(1000,4F);
+        Queue _PortDataQueue = Queue.Synchronized(new Queue(1000,4F));
         private System.Drawing.Font _MyBoldFont = new Font("Microsoft Sans Serif", 8, FontStyle.Bold);
         private System.Drawing.Font _MyNormalFont = new Font("Microsoft Sans Serif", 8, FontStyle.Regular);
 
@@ -651,6 +651,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
                 if (RemoteSocket.AsyncReceiveUntilMatch("\n") == false)
                 {
                     Logger.Log("(error) reading socket in BackgroundWorkder_DoWork on frmMain:" + RemoteSocket.LastErrorText, true, true, false, false, true, false, false);
+                    System.Threading.Thread.Sleep(1000);
                     if (System.Diagnostics.Debugger.IsAttached)
                     { System.Diagnostics.Debugger.Break(); }
 
@@ -916,7 +917,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
                     return;
 
                 case "NAME":
-                    if (strChunks.Length - 1 > 1)
+                    if (strChunks.Length - 1 > 2)
                     {
                         // Reads field 3, which is the fourth comma-separated value.
                         strPortName = strChunks[3].Trim();

@@ -133,6 +133,10 @@ namespace RemotePortStatusMonitor.Tests
             Assert.Matches(time + @"conv=SALogin, state=Prompting$", lines[2]);
             Assert.Matches(time + @"\*Port deleted\*$", lines[3]);
             Assert.Matches(time + @"state=ACTIVE$", lines[4]);
+
+            Ui.Send("out,31,State,state=IDLE", "out,31,Name");
+            Assert.Equal("{unknown}", Cell(31, "PortName"));
+            Assert.Equal("Name", Cell(31, "Status"));
         }
 
         [Fact]
