@@ -498,7 +498,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
         internal DataGridViewTextBoxColumn Status;
         private ToolStripSeparator toolStripSeparator1;
         private ToolStripMenuItem EnableDebugOutputDebugToolStripMenuItem;
-        private Chilkat.Socket b;
+        private Chilkat.Socket _RemoteSocket;
 
 
         /// <summary>
@@ -569,11 +569,11 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
         {
             get
             {
-                return b;
+                return _RemoteSocket;
             }
             set
             {
-                b =value;
+                _RemoteSocket =value;
             }
         }
         public void FrmMain_Disposed(object sender, System.EventArgs e)
@@ -1218,10 +1218,10 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
         /// back after the indentation. The colour flips at each new call, and selection or scroll
         /// position is kept while auto-scrolling is paused.
         /// </summary>
-        private void AddLineToLiveOutput(string strLocaLline, bool bFirstLineOfCall, bool bLockRedraw=true)
+        private void AddLineToLiveOutput(string strLocalLine, bool bFirstLineOfCall, bool bLockRedraw=true)
         {
 
-            strLocaLline = strLocaLline.TrimStart();
+            strLocalLine = strLocalLine.TrimStart();
 
             int iLen;
 
@@ -1233,13 +1233,13 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             string strDateTimeString = "";
       
     
-            iLen = strLocaLline.IndexOf(",");
+            iLen = strLocalLine.IndexOf(",");
 
             // Only a prefix that parses as a time is moved. Otherwise the whole line is indented
             // as it is, and no line break is appended here.
             if (iLen >0)
             {
-                strDateTimeString = strLocaLline.Substring(0, iLen);
+                strDateTimeString = strLocalLine.Substring(0, iLen);
               
                 System.DateTime dt;
                 if (System.DateTime.TryParse(strDateTimeString, out dt) == false)
@@ -1250,7 +1250,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
                 }
                 else
                 {
-                    strLocaLline = strLocaLline.Remove(0, iLen + 1).Trim();
+                    strLocalLine = strLocalLine.Remove(0, iLen + 1).Trim();
                 }
             }
             
@@ -1282,7 +1282,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             if (textPortOutput.TextLength > _MaxCharacterBuffer)
             {
                 // Replacing Text drops all formatting held in the box, including colours and bold.
-                textPortOutput.Text = textPortOutput.Text.Remove(0, strLocaLline.Length*2);
+                textPortOutput.Text = textPortOutput.Text.Remove(0, strLocalLine.Length*2);
             }
 
 
@@ -1291,7 +1291,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
             // "<--" is outdented before it is drawn, and "-->" indents the lines after it. Each
             // level is 8 spaces and never goes below 0.
-            if (strLocaLline.StartsWith("<--") == true)
+            if (strLocalLine.StartsWith("<--") == true)
             {
 
                 _CurrentIndent -- ;
@@ -1300,23 +1300,23 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
                 {
                     _CurrentIndent = 0;
                 }
-                strLocaLline = "".PadLeft(_CurrentIndent * 8, ' ') + strLocaLline;
+                strLocalLine = "".PadLeft(_CurrentIndent * 8, ' ') + strLocalLine;
             }
-            else if (strLocaLline.StartsWith("-->") == true)
+            else if (strLocalLine.StartsWith("-->") == true)
             {
 
-                strLocaLline = "".PadLeft(_CurrentIndent * 8, ' ') + strLocaLline;
+                strLocalLine = "".PadLeft(_CurrentIndent * 8, ' ') + strLocalLine;
                 _CurrentIndent += 1;
             }
             else
             {
-                strLocaLline = "".PadLeft(_CurrentIndent * 8, ' ') + strLocaLline;
+                strLocalLine = "".PadLeft(_CurrentIndent * 8, ' ') + strLocalLine;
             }
 
 
             if (strDateTimeString.Length > 0)
             {
-                strLocaLline = strDateTimeString + ", " + strLocaLline + "\r\n";
+                strLocalLine = strDateTimeString + ", " + strLocalLine + "\r\n";
             }
             
 
@@ -1326,15 +1326,15 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
             // Prompt lines get an extra line with the prompt's text, stamped with the current time
             // and indented to the current level.
-            if (strLocaLline.IndexOf("Prompt Name - /opt/calranex/connection/share/") +1 >0)
+            if (strLocalLine.IndexOf("Prompt Name - /opt/calranex/connection/share/") +1 >0)
             {
-              strPlayed =  PromptTextLookup.strFetchPromptTextFromOutputLine(strLocaLline);
+              strPlayed =  PromptTextLookup.strFetchPromptTextFromOutputLine(strLocalLine);
 
               strPlayed = "Prompt Text -[" + strPlayed + "]";
 
               strDateTime = System.DateTime.Now.ToString("hh:mm:ss")+ ", ";
 
-              strLocaLline = strLocaLline.ToString() + strDateTime + "".PadRight(_CurrentIndent*8,' ') + strPlayed + "\r\n";
+              strLocalLine = strLocalLine.ToString() + strDateTime + "".PadRight(_CurrentIndent*8,' ') + strPlayed + "\r\n";
 
             }
 
@@ -1346,8 +1346,8 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             {
                 RichTextControlExtensions.LockDrawing(textPortOutput.Handle);
             }
-            textPortOutput.AppendText(strLocaLline);
-            textPortOutput.Select(iLen, strLocaLline.Length);
+            textPortOutput.AppendText(strLocalLine);
+            textPortOutput.Select(iLen, strLocalLine.Length);
 
            
 
@@ -1452,16 +1452,16 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             textPortOutput.Clear();
             
           
-            string[] chunk;
+            string[] strLines;
             string line;
 
             // Replays the buffer line by line. Lines containing "New Call," are passed as call
             // starts, so colours and bold are rebuilt.
-            chunk = _PortData[i].ToString().Split('\n');
+            strLines = _PortData[i].ToString().Split('\n');
 
-            for (int j = 0; j < chunk.Length; j++)
+            for (int j = 0; j < strLines.Length; j++)
             {
-                line = chunk[j].ToString();
+                line = strLines[j].ToString();
                 if (line.Trim().IndexOf("New Call,") + 1 > 0)
                 {
                     AddLineToLiveOutput(line.Trim() + "\r\n", true, false);
@@ -1641,7 +1641,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             int iChar;
             string strLine;
 
-            int chunk;
+            int iPos;
 
             Point point = new Point();
 
@@ -1659,14 +1659,14 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             strLine = textPortOutput.Lines[_GUIDLine].ToString();
 
             // The match is 1-based. " CallGuid=" is 10 characters, so the GUID starts at 0-based
-            // index chunk + 9. The length test requires 32 characters after it.
-            chunk = strLine.IndexOf(" CallGuid=", 0, strLine.Length, StringComparison.InvariantCultureIgnoreCase) + 1;
+            // index iPos + 9. The length test requires 32 characters after it.
+            iPos = strLine.IndexOf(" CallGuid=", 0, strLine.Length, StringComparison.InvariantCultureIgnoreCase) + 1;
 
-            if (chunk > 0)
+            if (iPos > 0)
             {
-                if (strLine.Length >= chunk + 9 + 32)
+                if (strLine.Length >= iPos + 9 + 32)
                 {
-                    _CallGUIDString = strLine.Substring(chunk + 10 - 1, 32).Trim();
+                    _CallGUIDString = strLine.Substring(iPos + 10 - 1, 32).Trim();
 
                     point = textPortOutput.PointToClient(System.Windows.Forms.Cursor.Position);
                     ContextMenuStrip1.Show(textPortOutput, point);
