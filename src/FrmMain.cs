@@ -597,9 +597,9 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             Logger.StartLogging("Diag",frmRemoteConnection.Default.cmbServerName.Text, 0); 
 
             Logger.Log("*****************************************", false, true, false, false, false, false, false);
-            Logger.Log("Connection Remote Port Status Monitor, version=" + Application.ProductVersion.ToString(), false, true, false, false, false, false, false);
+            Logger.Log("Connection Remote Port Status Monitor, version=" + Application.ProductVersion, false, true, false, false, false, false, false);
             Logger.Log("Remote Connection server=" + frmRemoteConnection.Default.cmbServerName.Text, false, true, false, false, false, false, false);
-            Logger.Log("Local Windows account info=" + System.Environment.UserDomainName.ToString() + "\\" + System.Environment.UserName.ToString(), false, true, false, false, false, false, false);
+            Logger.Log("Local Windows account info=" + System.Environment.UserDomainName + "\\" + System.Environment.UserName, false, true, false, false, false, false, false);
             Logger.Log("*****************************************", false, true, false, false, false, false, false);
             Logger.Log("", false, true, false, false, false, false, false);
             Logger.Log("Search for '(error)' or '(warning)' to look for problems", false, true, true, false, false, false, false);
@@ -638,7 +638,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
         /// </summary>
         public void BackgroundWorker1_DoWork(System.Object sender, DoWorkEventArgs e)
         {          
-            while (true == true)
+            while (true)
             {
                 while (BackgroundWorker1.CancellationPending==true)
                 {
@@ -668,7 +668,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
                     {
                         // IndexOf returns -1 when the text is absent, so adding 1 makes any match
                         // greater than zero. The same 1-based test appears throughout this file.
-                        if (RemoteSocket.AsyncReceiveLog.ToString().IndexOf("Connection closed by server") + 1 >0)
+                        if (RemoteSocket.AsyncReceiveLog.IndexOf("Connection closed by server") + 1 >0)
                         {
                             MessageBox.Show("Connection refused by remote server - make sure the IP address of the client machine you're running the remote port status monitor on is included in the list on the Connection server that allows for remote connections.  See help for more details");
                             GlobalItems.FinalExit(false);
@@ -812,14 +812,14 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
             iPort = 0;
 
-            if (strChunks[1].ToString().Length == 0)
+            if (strChunks[1].Length == 0)
             {
                 strText ="Empty line (port number missing)=" + strLocalLine;
                 return;
             }
 
 
-            if ( Int32.TryParse(strChunks[1].ToString(), out iPort )==false)
+            if ( Int32.TryParse(strChunks[1], out iPort )==false)
             {
                 strText ="Invalid line (port number invalid)=" + strLocalLine;
                 return;
@@ -847,7 +847,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
            
             string strFirstChunk ="";
-            strFirstChunk = strChunks[2].ToString();
+            strFirstChunk = strChunks[2];
 
             // Rebuilds the display text from fields 3 onward, joined by ", ". For "a,1,b,x,y," the
             // fields after index 2 are "x", "y" and "", giving "x, y, , ". The trailing two
@@ -859,7 +859,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
                 for (i = 3; i <= strChunks.Length-1; i++)
                 {
-                    strLocalLine += strChunks[i].ToString() + ", ";
+                    strLocalLine += strChunks[i] + ", ";
                 }
 
             }
@@ -872,7 +872,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             // Status is the trimmed last field, taken only when display text remains.
             if (strLocalLine.Trim().Length > 0)
             {
-                strStatus = strChunks[strChunks.Length - 1].ToString().Trim();
+                strStatus = strChunks[strChunks.Length - 1].Trim();
             }
          
             switch (strFirstChunk.ToUpper().Trim())
@@ -893,7 +893,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
                     //out,1,CallData,new call type=1 origin=4 reason=1 diversion_number= diverting device id=19 diverting device name=19 diverting device display name=19 diverting device type=6 original called number=Root CuSa SA , called device id=25 called device name=25 called device display name=CuSa SA called device type=2 gui_type=1,
                     bFirstLine = true;
 
-                    strLocalLine = FormatFirstLineOutput(strLocalLine).ToString();
+                    strLocalLine = FormatFirstLineOutput(strLocalLine);
 
                     if (strChunks.Length - 1 > 10)
                     {
@@ -1119,15 +1119,15 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
             for (i = 0; i<= strChunks.Length -1; i++)
             {
-                strText = strText + "," + strChunks[i].ToString().TrimEnd( );
+                strText = strText + "," + strChunks[i].TrimEnd( );
 
                 // The last matching field wins. If no field matches, the position stays 0, field 0
                 // is decoded, and the label reads Invalid.
-                if (strChunks[i].ToString().Trim().StartsWith("Origin=", StringComparison.CurrentCultureIgnoreCase) == true)
+                if (strChunks[i].Trim().StartsWith("Origin=", StringComparison.CurrentCultureIgnoreCase) == true)
                 {
                     originPos = i;
                 }
-                else if (strChunks[i].ToString().Trim().StartsWith("Reason=", StringComparison.CurrentCultureIgnoreCase) ==true)
+                else if (strChunks[i].Trim().StartsWith("Reason=", StringComparison.CurrentCultureIgnoreCase) ==true)
                 {
                     reasonPos = i;
                 }
@@ -1135,7 +1135,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
                 
                  strText = strText + ",";
                     
-                   switch (strChunks[originPos].ToString().ToUpper().Trim())
+                   switch (strChunks[originPos].ToUpper().Trim())
                     {
 
                         case "ORIGIN=1":
@@ -1168,7 +1168,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
         
                 strText = strText + ",";
                 
-                switch (strChunks[reasonPos].ToString().ToUpper().Trim())
+                switch (strChunks[reasonPos].ToUpper().Trim())
                     {
                         case "REASON=1":
                             strText = strText + "[Reason=Direct]";
@@ -1334,7 +1334,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
               strDateTime = System.DateTime.Now.ToString("hh:mm:ss")+ ", ";
 
-              strLocalLine = strLocalLine.ToString() + strDateTime + "".PadRight(_CurrentIndent*8,' ') + strPlayed + "\r\n";
+              strLocalLine = strLocalLine + strDateTime + "".PadRight(_CurrentIndent*8,' ') + strPlayed + "\r\n";
 
             }
 
@@ -1461,7 +1461,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
             for (int j = 0; j < strLines.Length; j++)
             {
-                line = strLines[j].ToString();
+                line = strLines[j];
                 if (line.Trim().IndexOf("New Call,") + 1 > 0)
                 {
                     AddLineToLiveOutput(line.Trim() + "\r\n", true, false);
@@ -1536,7 +1536,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
         public void PauseAutoScrollingToolStripMenuItem_Click(Object sender, EventArgs e)
         {
-            PauseAutoScrollingToolStripMenuItem.Checked = Convert.ToBoolean(!PauseAutoScrollingToolStripMenuItem.Checked);
+            PauseAutoScrollingToolStripMenuItem.Checked = !PauseAutoScrollingToolStripMenuItem.Checked;
         }
 
         public void ViewRawPortOutputdebugToolStripMenuItem_Click(Object sender, EventArgs e)
@@ -1553,7 +1553,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
         public void PauseAllUpdatesToolStripMenuItem_Click(Object sender, EventArgs e)
         {
-            PauseAllUpdatesToolStripMenuItem.Checked = Convert.ToBoolean(!PauseAllUpdatesToolStripMenuItem.Checked);
+            PauseAllUpdatesToolStripMenuItem.Checked = !PauseAllUpdatesToolStripMenuItem.Checked;
         }
 
 
@@ -1626,7 +1626,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             }
             catch (Exception ex)
             {
-                MessageBox.Show("Could not open log folder at:" + AppDomain.CurrentDomain.BaseDirectory + "logs\\" + "\r\nError=" + ex.Message.ToString());
+                MessageBox.Show("Could not open log folder at:" + AppDomain.CurrentDomain.BaseDirectory + "logs\\" + "\r\nError=" + ex.Message);
             }
         }
 
@@ -1656,7 +1656,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             iChar = textPortOutput.GetCharIndexFromPosition(new Point(e.X, e.Y));
             _GUIDLine = textPortOutput.GetLineFromCharIndex(iChar);
 
-            strLine = textPortOutput.Lines[_GUIDLine].ToString();
+            strLine = textPortOutput.Lines[_GUIDLine];
 
             // The match is 1-based. " CallGuid=" is 10 characters, so the GUID starts at 0-based
             // index iPos + 9. The length test requires 32 characters after it.
@@ -1825,7 +1825,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
                         break;
                     }
 
-                    strLine = textPortOutput.Lines[i].ToString();
+                    strLine = textPortOutput.Lines[i];
 
                     if (bStartWrite == true)
                     {

@@ -49,7 +49,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             //buttonHelp
             //
             buttonHelp.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-            buttonHelp.Image = (Image)My.Resources.Resources.help_32;
+            buttonHelp.Image = My.Resources.Resources.help_32;
             buttonHelp.ImageAlign = ContentAlignment.MiddleRight;
             buttonHelp.Location = new System.Drawing.Point(12, 160);
             buttonHelp.Name = "buttonHelp";
@@ -63,7 +63,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             //
             buttonCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            buttonCancel.Image = (Image)My.Resources.Resources.cancel_32;
+            buttonCancel.Image = My.Resources.Resources.cancel_32;
             buttonCancel.ImageAlign = ContentAlignment.MiddleRight;
             buttonCancel.Location = new System.Drawing.Point(316, 160);
             buttonCancel.Name = "buttonCancel";
@@ -75,7 +75,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
             //buttonOK
             //
             buttonOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            buttonOK.Image = (Image)My.Resources.Resources.ok_32;
+            buttonOK.Image = My.Resources.Resources.ok_32;
             buttonOK.ImageAlign = ContentAlignment.MiddleRight;
             buttonOK.Location = new System.Drawing.Point(210, 160);
             buttonOK.Name = "buttonOK";
