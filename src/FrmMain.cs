@@ -810,7 +810,6 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
                 return;
             }
 
-            iPort = 0;
 
             if (strChunks[1].Length == 0)
             {
@@ -846,8 +845,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
 
 
            
-            string strFirstChunk ="";
-            strFirstChunk = strChunks[2];
+            string strFirstChunk = strChunks[2];
 
             // Rebuilds the display text from fields 3 onward, joined by ", ". For "a,1,b,x,y," the
             // fields after index 2 are "x", "y" and "", giving "x, y, , ". The trailing two
@@ -1047,8 +1045,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
                 {
                     if (iPortID == j)
                     {
-                        iRow = i;
-                        return iRow;
+                        return i;
                         
                     }
                 }
@@ -1736,9 +1733,7 @@ namespace Calranex.Unity.Connection.RemotePortStatusMonitor
                     return;
                 }
 
-                string strDir ="";
-
-                strDir = AppDomain.CurrentDomain.BaseDirectory + "CallData\\" + _CallGUIDString;
+                string strDir = AppDomain.CurrentDomain.BaseDirectory + "CallData\\" + _CallGUIDString;
 
                 Calranex.Utility.Logger.CreateTempFolder(strDir, true);
 
